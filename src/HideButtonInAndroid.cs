@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class HideButtonInAndroid : MonoBehaviour {
+
+    // Use this for initialization
+    void Start () {
+        this.gameObject.SetActive(false);
+    }
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using System.IO;
+
+public class readVCE : MonoBehaviour {
+
+    // Use this for initialization
+    void Start () {
+        using (BinaryReader reader = new BinaryReader(File.Open(Application.persistentDataPath + "/Isaca.vce", FileMode.Open)))
+        {
+            for (int position = 0, length = (int)reader.BaseStream.Length; position < length; position += 4)
+            {
+                int value = reader.ReadInt32();
+                Debug.Log(value);
+            }
+        }
+    }
+    
+    // Update is called once per frame
+    void Update () {
+    
+    }
+}
