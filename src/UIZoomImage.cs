@@ -21,8 +21,8 @@ public class UIZoomImage : MonoBehaviour {
             pinchAmount = DetectTouchMovement.pinchDistanceDelta;
         }
             if ((GameObject.Find ("EnlargeImage").GetComponent<RectTransform> ().localScale.x < 3f && GameObject.Find ("EnlargeImage").GetComponent<RectTransform> ().localScale.x > 0.5f) ||
-                (GameObject.Find ("EnlargeImage").GetComponent<RectTransform> ().localScale.x > 3f && pinchAmount < 0f) ||
-                GameObject.Find ("EnlargeImage").GetComponent<RectTransform> ().localScale.x < 0.5f && pinchAmount > 0f) {
+                (GameObject.Find ("EnlargeImage").GetComponent<RectTransform> ().localScale.x >= 3f && pinchAmount < 0f) ||
+                GameObject.Find ("EnlargeImage").GetComponent<RectTransform> ().localScale.x <= 0.5f && pinchAmount > 0f) {
                 GameObject.Find ("EnlargeImage").GetComponent<RectTransform> ().localScale = GameObject.Find ("EnlargeImage").GetComponent<RectTransform> ().localScale + new Vector3 (0.005f, 0.005f, 0) * pinchAmount;
             }
     }

@@ -7,7 +7,7 @@ public class readVCE : MonoBehaviour {
     void Start () {
         using (BinaryReader reader = new BinaryReader(File.Open(Application.persistentDataPath + "/Isaca.vce", FileMode.Open)))
         {
-            for (int position = 0, length = (int)reader.BaseStream.Length; position < length; position += 4)
+            for (int position = 0, length = (int)reader.BaseStream.Length; position + 4 <= length; position += 4)
             {
                 int value = reader.ReadInt32();
                 Debug.Log(value);

@@ -24,7 +24,15 @@ public abstract class SceneTest : IDisposable
     protected void Begin(params string[] commands)
     {
         Program.Begin(data);
-        foreach (var command in commands) Program.Run(command);
+        foreach (var command in commands) Run(command);
+    }
+
+    // Runs a command and its frame; returns what they printed.
+    protected string Run(string command)
+    {
+        int from = Output.Length;
+        Program.Run(command);
+        return Output.Substring(from);
     }
 
     protected static T Get<T>(string name) => Program.Find(name).GetComponent<T>();
