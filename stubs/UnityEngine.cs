@@ -209,11 +209,10 @@ namespace UnityEngine
                 if (!b.started && Live(b)) { b.started = true; Call(b, "Start"); }
             foreach (var b in behaviours)
                 if (b.started && Live(b)) Call(b, "Update");
+            // A coroutine steps once a frame; one that waits on a load steps when the load is done.
             foreach (var c in coroutines.ToArray())
-            {
-                if (c.routine.Current is AsyncOperation op && !op.isDone && c.owner.gameObject.inScene) continue;
-                if (!c.owner.gameObject.inScene || !c.routine.MoveNext()) coroutines.Remove(c);
-            }
+                if (!c.owner.gameObject.inScene || (!(c.routine.Current is AsyncOperation { isDone: false }) && !c.routine.MoveNext()))
+                    coroutines.Remove(c);
             foreach (var b in behaviours)
                 if (b.started && Live(b)) Call(b, "LateUpdate");
             Input.keys.Clear();
@@ -352,10 +351,11 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName)
         {
+            var build = scenes[sceneName];
             Engine.roots.RemoveAll(r => !r.kept);
             int first = Engine.roots.Count;
             Engine.loading = true;
-            scenes[sceneName]();
+            build();
             Engine.loading = false;
             foreach (var root in Engine.roots.Skip(first).ToArray()) Engine.Activate(root);
         }
