@@ -104,7 +104,7 @@ public static class Program
         return Obj(name, parent, active).AddComponent<T>();
     }
 
-    // A prefab: an object outside the scene.
+    // A prefab: an object outside the scene, with a Text child.
     static GameObject Prefab<T>(string name) where T : Component, new()
     {
         var prefab = Add<T>(name).gameObject;

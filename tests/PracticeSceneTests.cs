@@ -90,24 +90,17 @@ public class PracticeSceneTests : SceneTest
     [Fact]
     public void PinchZoomsWithinItsBounds()
     {
-        Resume("click QuestionImage EnlargeImage", "pinch 100 100 -10 0 200 100 10 0");
-        float Scale() => Rect("EnlargeImage").localScale.x;
-        Assert.Equal(1.1f, Scale(), 4);
-        Run("pinch 100 100 10 0 200 100 -10 0");
-        Assert.Equal(1f, Scale(), 4);
-        Run("pinch 100 100 -200 0 500 100 200 0");
-        Assert.Equal(3f, Scale(), 4);
-        Run("pinch 100 100 -200 0 500 100 200 0");
-        Assert.Equal(3f, Scale(), 4);
-        Run("pinch 100 100 200 0 500 100 -200 0");
-        Assert.Equal(1f, Scale(), 4);
-        Run("pinch 100 100 50 0 500 100 -50 0");
-        Run("pinch 100 100 50 0 500 100 -50 0");
-        Assert.Equal(0.5f, Scale(), 4);
-        Run("pinch 100 100 50 0 500 100 -50 0");
-        Assert.Equal(0.5f, Scale(), 4);
-        Run("pinch 100 100 -50 0 500 100 50 0");
-        Assert.Equal(1f, Scale(), 4);
+        Resume("click QuestionImage EnlargeImage");
+        // Each pinch: the two touches and their moves, then the scale it leaves.
+        foreach (var (pinch, scale) in new[] {
+            ("100 100 -10 0 200 100 10 0", 1.1f), ("100 100 10 0 200 100 -10 0", 1f),
+            ("100 100 -200 0 500 100 200 0", 3f), ("100 100 -200 0 500 100 200 0", 3f), ("100 100 200 0 500 100 -200 0", 1f),
+            ("100 100 50 0 500 100 -50 0", 0.5f), ("100 100 50 0 500 100 -50 0", 0.5f), ("100 100 50 0 500 100 -50 0", 0.5f),
+            ("100 100 -50 0 500 100 50 0", 1f) })
+        {
+            Run("pinch " + pinch);
+            Assert.Equal(scale, Rect("EnlargeImage").localScale.x, 4);
+        }
     }
 
     [Fact]
