@@ -26,9 +26,10 @@ public class GameControl : MonoBehaviour {
 
         //resume the session that startExam.startE chose
         BinaryFormatter bf = new BinaryFormatter ();
-        FileStream file = File.Open (Application.persistentDataPath + "/" + Settings.control.startFileName, FileMode.Open);
-        ExamData data = (ExamData)bf.Deserialize (file);
-        file.Close ();
+        ExamData data;
+        using (FileStream file = File.Open (Application.persistentDataPath + "/" + Settings.control.startFileName, FileMode.Open)) {
+            data = (ExamData)bf.Deserialize (file);
+        }
         selectQuestions = data.selectQuestions;
         currentQuestion = data.currentQuestion;
 

@@ -268,14 +268,15 @@ public class StartControl : MonoBehaviour {
     //Load your progress
     public void Load (string fileName) {
         BinaryFormatter bf = new BinaryFormatter ();
-        FileStream file = File.Open (Application.persistentDataPath + "/" + fileName, FileMode.Open);
-        ExamData data = (ExamData)bf.Deserialize (file);
+        ExamData data;
+        using (FileStream file = File.Open (Application.persistentDataPath + "/" + fileName, FileMode.Open)) {
+            data = (ExamData)bf.Deserialize (file);
+        }
 
         UserAnswers = data.UserAnswers;
         IsEvaluated = data.IsEvaluated;
         selectAnswers = data.selectAnswers;
         leftTime = data.leftTime;
-        file.Close ();
     }
 
     /* Admob-start */

@@ -17,15 +17,20 @@ public class collectAnswers : MonoBehaviour {
 			List<string> AnswerListByLine=new List<string>();
 			for (int j = 0; j < ExamDatabyLine.Length; j++) {
 				//new questions begin here
-				if (ExamDatabyLine[j].Contains("Question No : "+i)){
+				if (ExamDatabyLine[j].Trim() == "Question No : "+i){
 					bHaveBegin= true;
+					//the question ends before the next "Question No : " line, or at the end of the file
+					int end = j + 1;
+					while (end < ExamDatabyLine.Length && ExamDatabyLine [end].Contains ("Question No : ")== false) {
+						end++;
+					}
 					//"A. ",means next line for saving answer
-					while (ExamDatabyLine [j+1].Contains ("A. ")== false) {
+					while (j+1 < end && ExamDatabyLine [j+1].Contains ("A. ")== false) {
 						j++;
 					}
 
 					//read questions
-					while (ExamDatabyLine [j+1].Contains ("Answer : ")== false) {
+					while (j+1 < end && ExamDatabyLine [j+1].Contains ("Answer : ")== false) {
 						if(ExamDatabyLine[j+1].TrimEnd().TrimStart() != string.Empty)//remove empty strings
 						{
 							AnswerListByLine.Add (ExamDatabyLine [j+1]);
@@ -34,7 +39,8 @@ public class collectAnswers : MonoBehaviour {
 						j++;
 					}
 					//Define CurrentAnswer
-					CurrentAnswer = ExamDatabyLine [j+1].Trim().Substring (8).Trim().Replace(",",string.Empty);
+					if (j+1 < end)
+						CurrentAnswer = ExamDatabyLine [j+1].Trim().Substring (8).Trim().Replace(",",string.Empty);
 
 					break;
 				}

@@ -129,6 +129,18 @@ public class PracticeSceneTests : SceneTest
         Assert.Contains("Question 6: No answer !", log);
         Assert.Contains("Answers:\"B\",\"D\",\"AC\",\"A\",\"C\",\"\",", log);
         Assert.EndsWith(string.Concat(Enumerable.Repeat("\"\",", 631 - 5)) + "\n", log);
+
+        // A question without its answer line, in the middle and at the end of the text.
+        string text = Path.Combine(System.AppContext.BaseDirectory, "Resources", "NoAnswers.txt");
+        File.WriteAllText(text, "Question No : 1\nFirst?\nA. one\nB. two\n\nQuestion No : 2\nSecond?\nA. one\nB. two\nAnswer : B\n\n"
+            + "Question No : 3\nLast?\nA. one\nB. two\n");
+        (Settings.control.ExamName, Settings.control.TotalQuestionsPro) = ("NoAnswers", 3);
+        log = Run("scene tools");
+        File.Delete(text);
+        Assert.Contains("Question 1: No answer !", log);
+        Assert.Contains("Question 3: No answer !", log);
+        Assert.DoesNotContain("Wrong answer list", log);
+        Assert.EndsWith("Answers:\"\",\"B\",\"\",\n", log);
     }
 
     [Theory]
