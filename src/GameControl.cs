@@ -38,7 +38,7 @@ public class GameControl : MonoBehaviour {
 
         for (int i = 0; i < selectQuestions.Length; i++)
         {
-            GameObject reviewItem = (GameObject)Instantiate (prefabReview);
+            GameObject reviewItem = Instantiate (prefabReview);
             reviewItem.name = "ReviewItem" + i;
             reviewItem.GetComponentInChildren<Text> ().text = (i + 1).ToString ();
             reviewItem.transform.SetParent (ReviewPanel, false);

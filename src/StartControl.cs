@@ -63,7 +63,7 @@ public class StartControl : MonoBehaviour {
             UserAnswers=null;selectAnswers=null;IsEvaluated=false;leftTime=0;
             if (file.Contains("Practice"))
             {
-                GameObject historyItem = (GameObject)Instantiate(prefabHistory);
+                GameObject historyItem = Instantiate(prefabHistory);
                 historyItem.transform.SetParent(HistoryPanelPractice, false);
                 historyItem.name=file.Substring(file.IndexOf("Practice"));
                 historyItem.GetComponent<Image>().sprite = PracticeBackground;
@@ -92,10 +92,10 @@ public class StartControl : MonoBehaviour {
                 if (IsEvaluated)
                 {
                     double dScore=0;
-                    float floatValue = (float)rightAnswereds / (float)UserAnswers.Length * 100;
+                    float floatValue = (float)rightAnswereds / UserAnswers.Length * 100;
                     dScore = Math.Round(floatValue, 2, MidpointRounding.AwayFromZero);
                     string strPassed = "";
-                    if (dScore > (((float)Settings.control.PassScores / (float)Settings.control.TotalScores) * 100))
+                    if (dScore > (((float)Settings.control.PassScores / Settings.control.TotalScores) * 100))
                         strPassed = "Pass";
                     else
                         strPassed = "Fail";
@@ -106,7 +106,7 @@ public class StartControl : MonoBehaviour {
             }
             else if(file.Contains("Exam"))
             {
-                GameObject historyItem = (GameObject)Instantiate(prefabHistory);
+                GameObject historyItem = Instantiate(prefabHistory);
                 historyItem.transform.SetParent(HistoryPanelExam, false);
                 historyItem.name=file.Substring(file.IndexOf("Exam"));
                 historyItem.GetComponent<Image>().sprite = ExamBackground;
@@ -134,10 +134,10 @@ public class StartControl : MonoBehaviour {
                 if (IsEvaluated)
                 {
                     double dScore = 0;
-                    float floatValue = (float)rightAnswereds / (float)UserAnswers.Length * 100;
+                    float floatValue = (float)rightAnswereds / UserAnswers.Length * 100;
                     dScore = Math.Round(floatValue, 2, MidpointRounding.AwayFromZero);
                     string strPassed = "";
-                    if (dScore > (((float)Settings.control.PassScores / (float)Settings.control.TotalScores) * 100))
+                    if (dScore > (((float)Settings.control.PassScores / Settings.control.TotalScores) * 100))
                         strPassed = "Pass";
                     else
                         strPassed = "Fail";
