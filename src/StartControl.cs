@@ -184,8 +184,7 @@ public class StartControl : MonoBehaviour {
             {
                 for(int k=0;k<correctAnswers[i].Length;k++)
                 {
-                    string strtmp=correctAnswers[i];
-                    if (!userAnswer.Substring(j, correctAnswers[i].Length).Contains(strtmp[k].ToString()))
+                    if (!userAnswer.Substring(j, correctAnswers[i].Length).Contains(correctAnswers[i][k].ToString()))
                     {
                         return false;
                     }

@@ -9,8 +9,7 @@ public class readVCE : MonoBehaviour {
         {
             for (int position = 0, length = (int)reader.BaseStream.Length; position + 4 <= length; position += 4)
             {
-                int value = reader.ReadInt32();
-                Debug.Log(value);
+                Debug.Log(reader.ReadInt32());
             }
         }
     }
