@@ -128,7 +128,7 @@ public class PracticeSceneTests : SceneTest
         Assert.Contains("Question 6: Doesn't exist !", log);
         Assert.Contains("Question 6: No answer !", log);
         Assert.Contains("Answers:\"B\",\"D\",\"AC\",\"A\",\"C\",\"\",", log);
-        Assert.EndsWith(string.Concat(Enumerable.Repeat("\"\",", 631 - 5)) + "\n", log);
+        Assert.EndsWith(string.Concat(Enumerable.Repeat("\"\",", Settings.control.TotalQuestionsPro - 5)) + "\n", log);
 
         // A question without its answer line, in the middle and at the end of the text.
         string text = Path.Combine(System.AppContext.BaseDirectory, "Resources", "NoAnswers.txt");
